@@ -2,9 +2,9 @@
  * Shows the TV-out cable choices, lets an optional Custom.xml hide or relabel each one, and
  * applies the chosen connector to the graphics driver before opening the next wizard page. Init
  * builds the page, reads the config, and preselects the driver's current connector. ConnSel keeps
- * the shared data.data.ConType and the preview image in step with the radio buttons. NextPage
+ * the shared data.ConType and the preview image in step with the radio buttons. NextPage
  * sends ConType to the driver and picks the HDTV or SDTV page. Window position, page stack and
- * driver object all live in the shared static data.data class, which every wizard page reads and
+ * driver object all live in the shared static data class, which every wizard page reads and
  * writes.
  */
 using System;
@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml;
 using IGFXTVCXLib;
-using data;
 using System.IO;
 using System.Reflection;
 
@@ -35,9 +34,9 @@ namespace TVWizard2ft
 
 		private void Init(object sender, EventArgs args) // Init method that is called when load ConnectorSelectionpage
 		{
-			FlowDirection = data.data.fd;
-			Title = data.data.title;
-			Closing += new System.ComponentModel.CancelEventHandler(data.data.CommonUtils.Welcome_Closing);
+			FlowDirection = data.fd;
+			Title = data.title;
+			Closing += new System.ComponentModel.CancelEventHandler(data.CommonUtils.Welcome_Closing);
 			XmlDocument config = new XmlDocument();
 			// Checking S-Video here fires ConnSel, so ConType and the S-Video image are set even
 			// if the driver reports none of the known connectors below.
@@ -172,21 +171,21 @@ namespace TVWizard2ft
 			}
 			Next.Focus();
 			WindowStyle = WindowStyle.None;
-			data.data.ConType = data.data.TvObj.ActiveTVConnector;
-			data.data.ConType = data.data.TvObj.ConnectedTVOut;
+			data.ConType = data.TvObj.ActiveTVConnector;
+			data.ConType = data.TvObj.ConnectedTVOut;
 
 			// ConType now holds the driver's ConnectedTVOut value. If it equals none of the three
 			// constants, S-Video stays checked from the earlier line, but ConType keeps the driver
 			// value until the user picks again.
-			if (data.data.ConType == SVideoConnector)
+			if (data.ConType == SVideoConnector)
 			{
 				SVideo.IsChecked = true;
 			}
-			if (data.data.ConType == CompositeConnector)
+			if (data.ConType == CompositeConnector)
 			{
 				Composite.IsChecked = true;
 			}
-			if (data.data.ConType == ComponentConnector)
+			if (data.ConType == ComponentConnector)
 			{
 				Component.IsChecked = true;
 			}
@@ -199,7 +198,7 @@ namespace TVWizard2ft
 			// Cancel.
 			if (e.SystemKey.ToString() == "F4")
 			{
-				data.data.CommonUtils.Unforce();
+				data.CommonUtils.Unforce();
 			}
 
 			// Tab from Cancel wraps to the first choice instead of leaving the window.
@@ -345,8 +344,8 @@ namespace TVWizard2ft
 			// DragMove returns only after the mouse button is released. The final position is then
 			// saved so NextPage can open the next page at the same spot.
 			this.DragMove();
-			data.data.WindowLeft = this.Left;
-			data.data.WindowTop = this.Top;
+			data.WindowLeft = this.Left;
+			data.WindowTop = this.Top;
 		}
 		/// <summary>
 		/// All five images are hidden first so that exactly one preview shows. The checks run in a
@@ -364,27 +363,27 @@ namespace TVWizard2ft
 
 			if ((bool)SVideo.IsChecked)
 			{
-				data.data.ConType = SVideoConnector;
+				data.ConType = SVideoConnector;
 				SvideoBig.Visibility = System.Windows.Visibility.Visible;
 			}
 			else if ((bool)Composite.IsChecked)
 			{
-				data.data.ConType = CompositeConnector;
+				data.ConType = CompositeConnector;
 				CompositeBig.Visibility = System.Windows.Visibility.Visible;
 			}
 			else if ((bool)Component.IsChecked)
 			{
-				data.data.ConType = ComponentConnector;
+				data.ConType = ComponentConnector;
 				ComponentBig.Visibility = System.Windows.Visibility.Visible;
 			}
 			else if ((bool)Dconnector.IsChecked)
 			{
-				data.data.ConType = ComponentConnector;
+				data.ConType = ComponentConnector;
 				DconnectorBig.Visibility = System.Windows.Visibility.Visible;
 			}
 			else
 			{
-				data.data.ConType = SVideoConnector;
+				data.ConType = SVideoConnector;
 				ScartBig.Visibility = System.Windows.Visibility.Visible;
 			}
 		}
@@ -396,39 +395,39 @@ namespace TVWizard2ft
 			int nextPage = 0;
 			if (sender.Equals(this.Next))
 			{
-				data.data.TvObj.SetTvConnector(data.data.ConType); // setting the connector type
+				data.TvObj.SetTvConnector(data.ConType); // setting the connector type
 				// Init re-reads the driver after the connector is set. An ActiveTVConnector of 0
 				// means the setting did not take, and the user stays on this page.
-				data.data.TvObj.Init();
-				TVTypeCX tvtype = data.data.TvObj.TvType;
+				data.TvObj.Init();
+				uint tvtype = data.TvObj.TvType;
 
-				if (data.data.TvObj.ActiveTVConnector == 0)
+				if (data.TvObj.ActiveTVConnector == 0)
 				{
 
 					return;
 				}
 				else
 				{
-					if (data.data.ConType == ComponentConnector)
+					if (data.ConType == ComponentConnector)
 					{
 						// If the connector selected is Component, check for HD display
-						data.data.wizardPages[3] = new HDTVPage();
-						((HDTVPage)(data.data.wizardPages[3])).InitializeComponent();
+						data.wizardPages[3] = new HDTVPage();
+						((HDTVPage)(data.wizardPages[3])).InitializeComponent();
 						nextPage = 3;
 						// The page index is pushed onto PageOrder so a later Back can pop it. For
 						// example, with top at 2, choosing Component sets PageOrder[3] = 3 and top
 						// = 3.
-						data.data.PageOrder[++data.data.top] = 3;
+						data.PageOrder[++data.top] = 3;
 
 					}
 					else
 					{
 						// If tv out type is other than Component, navigate to SDTVPage
 
-						data.data.wizardPages[4] = new SDTVPage();
-						((SDTVPage)(data.data.wizardPages[4])).InitializeComponent();
+						data.wizardPages[4] = new SDTVPage();
+						((SDTVPage)(data.wizardPages[4])).InitializeComponent();
 						nextPage = 4;
-						data.data.PageOrder[++data.data.top] = 4;
+						data.PageOrder[++data.top] = 4;
 					}
 				}
 
@@ -436,22 +435,22 @@ namespace TVWizard2ft
 			else
 			{
 
-				data.data.CommonUtils.Unforce();
+				data.CommonUtils.Unforce();
 
 			}
 
 
-			data.data.wizardPages[nextPage].Left = data.data.WindowLeft;
-			data.data.wizardPages[nextPage].Top = data.data.WindowTop;
+			data.wizardPages[nextPage].Left = data.WindowLeft;
+			data.wizardPages[nextPage].Top = data.WindowTop;
 			// The next page takes over this window's size and saved position, so it appears in the
 			// same place.
-			data.data.wizardPages[nextPage].Height = this.Height;
-			data.data.wizardPages[nextPage].Width = this.Width;
-			data.data.wizardPages[nextPage].Show();
+			data.wizardPages[nextPage].Height = this.Height;
+			data.wizardPages[nextPage].Width = this.Width;
+			data.wizardPages[nextPage].Show();
 			Close();
 			// currentP always follows the top of the page stack; Back and Cancel leave the stack
 			// unchanged.
-			data.data.currentP = (int)data.data.PageOrder[data.data.top];
+			data.currentP = (int)data.PageOrder[data.top];
 		}
 		private void Loaded(object sender, EventArgs e)
 		{

@@ -62,7 +62,7 @@ namespace TVWizard2ft
                 Country.IsEnabled = false;
             }
             XmlDocument doc = new XmlDocument();
-            int flags = data.TvObj.TvType;
+            uint flags = data.TvObj.TvType;
             uint SDFormat = data.TvObj.AvailableFormats;
             uint avail = data.TvObj.AvailableFormats;
             string path;

@@ -21,6 +21,14 @@ using System.Reflection;
 
 namespace TVWizard2ft
 {
+    /// <summary>
+    /// Page ids: each page's slot in data.wizardPages, in the order AppClass.OnInit fills it.
+    /// </summary>
+    public enum WizardPage
+    {
+        LangSel, Default, ConnectionSelection, HDTVPage, SDTVPage, Sizing, NoTv, ExitPage, Welcome, DualTVPage, Exiting
+    }
+
     public class UtilFunctions
     {       
         [DllImport("kernel32.dll", SetLastError = true)]
