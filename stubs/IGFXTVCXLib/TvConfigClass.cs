@@ -19,7 +19,7 @@ namespace IGFXTVCXLib
         uint activeConnector = 4;
         uint connectedOutput = 4;
         uint currentFormat = 0x1;
-        uint nativeResolution = 0x2000000;
+        const uint NativeMode = 0x2000000;
         uint sizeX = 80, posX = 50, posY = 50;
 
         /// <summary>
@@ -42,11 +42,11 @@ namespace IGFXTVCXLib
         public uint IsChipsetAboveBW { get { return 1; } }
         public uint AvailableFormats { get { return 0xFFFFFFFF; } }
         public uint CurrentTvFormat { get { return currentFormat; } }
-        public uint NativeResolution { get { return nativeResolution; } }
+        public uint NativeResolution { get { return NativeMode; } }
         /// <summary>
         /// The native resolution on the digital output, NTSC M on the analog one.
         /// </summary>
-        public uint GetDefaultFormat { get { return tvType == DigitalControl ? nativeResolution : 0x1; } }
+        public uint GetDefaultFormat { get { return tvType == DigitalControl ? NativeMode : 0x1; } }
 
         public uint SizeX { get { return sizeX; } }
         public uint SizeMin { get { return 0; } }
