@@ -319,6 +319,7 @@ namespace TVWizard2ft
             SendMessage(hWnd, WM_NCLBUTTONDOWN, HTCAPTION, 0);
             data.WindowLeft = wpfWindow.Left;
             data.WindowTop = wpfWindow.Top;
+            e.Handled = true;
         }
 
     }
