@@ -116,9 +116,9 @@ namespace TVWizard2ft
             {
                 object val = 0;
                 // The default 0 is returned when the value is absent. A missing key yields null,
-                // and the int cast throws.
+                // which counts as 0 too.
                 object RegistryDisable = Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsInternal", val);
-                int MinReq = (int)RegistryDisable;
+                int MinReq = (int)(RegistryDisable ?? val);
 
                 // data.TvObj must already be assigned here. With the flag at 0 and
                 // IsChipsetAboveBW at 0, the wizard stops with an error.
@@ -135,8 +135,8 @@ namespace TVWizard2ft
                 }
                 object UpdVal = 0;
                 object UpdateDisable = Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsUpdateNOTRequired", UpdVal);
-                int UpdReq = (int)UpdateDisable;
-                // A value of 0, or no value, prompts for an update. Yes starts TvWsetup.exe from
+                int UpdReq = (int)(UpdateDisable ?? UpdVal);
+                // A value of 0, or no value or key, prompts for an update. Yes starts TvWsetup.exe from
                 // the system directory; either answer ends this process.
                 if (UpdReq == (int)UpdVal)
                 {

@@ -44,6 +44,7 @@ namespace TVWizard2ft
 			Next.Content = Application.Current.Properties["Next"];
 			Cancel.Content = Application.Current.Properties["Cancel"];
 			Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
+			Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(Loaded); };
 
 			// If Custom.xml is missing or malformed, config stays empty, every
 			// GetElementsByTagName below returns no nodes, and all five choices keep their XAML
@@ -175,8 +176,8 @@ namespace TVWizard2ft
 			data.ConType = data.TvObj.ConnectedTVOut;
 
 			// ConType now holds the driver's ConnectedTVOut value. If it equals none of the three
-			// constants, S-Video stays checked from the earlier line, but ConType keeps the driver
-			// value until the user picks again.
+			// constants, S-Video stays checked from the earlier line, and ConnSel below sets
+			// ConType to the checked choice.
 			if (data.ConType == SVideoConnector)
 			{
 				SVideo.IsChecked = true;
@@ -189,6 +190,7 @@ namespace TVWizard2ft
 			{
 				Component.IsChecked = true;
 			}
+			ConnSel(this, null);
 			Next.Focus();
 		}
 

@@ -67,6 +67,7 @@ namespace TVWizard2ft
             {
                 this.Lang.Focus();
                 e.Handled = true;
+                return;
             }
             FocusNavigationDirection focusVariable = FocusNavigationDirection.Next;
             // Left moves focus back; Right and Enter move it forward. Up and all other keys are
@@ -144,7 +145,9 @@ namespace TVWizard2ft
             {
                 object read;
                 ListBoxItem item = (ListBoxItem)Lang.SelectedItem;
-                data.culture = item.Name.Replace('_', '-');
+                // With no item selected, the culture found at start is kept.
+                if (item != null)
+                    data.culture = item.Name.Replace('_', '-');
                 CultureInfo ci;
                 // Falls back to en-US when the name is not a valid culture, or when
                 // CheckLocalization registered no folder for it. A missing entry unboxes null and

@@ -21,6 +21,7 @@ namespace TVWizard2ft
             Force.Focus();
             this.WindowStyle = WindowStyle.None;
             Application.Current.LoadCompleted += Loaded;
+            Closed += delegate { Application.Current.LoadCompleted -= Loaded; };
             TryBtn.IsChecked = true;
         }
 
@@ -67,8 +68,8 @@ namespace TVWizard2ft
                 {
                     if (data.TvObj.IsDigitalTVConnected != 0)
                     {
-                        // In automatic mode with a digital set, no branch sets next, so the shared
-                        // code below reshows page 0 with next left at 0.
+                        // In automatic mode a digital set is configured as Try again does it, and
+                        // the wizard goes on to sizing.
                         if (!data.automatic)
                         {
                             // Control is switched to 4 before Init so the re-read TvType and the
@@ -82,6 +83,18 @@ namespace TVWizard2ft
                             ((HDTVPage)data.wizardPages[3]).InitializeComponent();
                             next = 3;
                             data.PageOrder[++data.top] = 3;
+                        }
+                        else
+                        {
+                            data.TvObj.SetTvControlTo(4u);
+                            data.TvObj.Init();
+                            data.TvObj.SaveCurrentConfig();
+                            data.DigitalSelected = true;
+                            data.CommonUtils.SetConfig(true);
+                            data.wizardPages[5] = new SizingPage();
+                            ((SizingPage)data.wizardPages[5]).InitializeComponent();
+                            next = 5;
+                            data.PageOrder[++data.top] = 5;
                         }
                     }
                     else
@@ -175,15 +188,14 @@ namespace TVWizard2ft
 
         private void Loaded(object sender, EventArgs e)
         {
-            // The direct cast throws if MainWindow is not a NavigationWindow, and the Title and
-            // ResizeMode lines still run when it is null.
-            NavigationWindow Window = (NavigationWindow)Application.Current.MainWindow;
+            // Only a NavigationWindow as the main window is set up; any other, or none, is left.
+            NavigationWindow Window = Application.Current.MainWindow as NavigationWindow;
             if (Window != null)
             {
                 Window.ShowsNavigationUI = false;
+                Application.Current.MainWindow.Title = data.title;
+                Window.ResizeMode = ResizeMode.CanResizeWithGrip;
             }
-            Application.Current.MainWindow.Title = data.title;
-            Window.ResizeMode = ResizeMode.CanResizeWithGrip;
         }
         public void HideWin()
         {

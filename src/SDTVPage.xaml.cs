@@ -37,8 +37,9 @@ namespace TVWizard2ft
         {
             Nxt.Content = Application.Current.Properties["Next"];
             Can.Content = Application.Current.Properties["Cancel"];
-            // This subscription is never removed. The system event keeps the page reachable after
-            // Close.
+            // Removed first, so a rerun from Displaychange keeps one subscription; Init removes it
+            // when the page closes.
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
             this.Title = data.title;
             this.FlowDirection = data.fd;
@@ -202,6 +203,7 @@ namespace TVWizard2ft
 
             
             Closing += new System.ComponentModel.CancelEventHandler(data.CommonUtils.Welcome_Closing);
+            Closed += delegate { Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange); };
             MyInit();
         }
 
@@ -441,8 +443,7 @@ namespace TVWizard2ft
             }
         }
         /// <summary>
-        /// Any display-mode change rebuilds the page. Each MyInit also adds another
-        /// DisplaySettingsChanged subscription, so the number of handlers grows with each change.
+        /// Any display-mode change rebuilds the page while it is open.
         /// </summary>
         public void Displaychange(Object sender, EventArgs e)
         {

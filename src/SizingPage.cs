@@ -119,8 +119,8 @@ namespace TVWizard2ft
             PY = data.PY;
             Sz = data.CSz;
 
-            // The handler stays subscribed to a system-wide event, so display changes keep calling
-            // InitValues on this page.
+            // Until SizingPage_Closing removes the handler, display changes call InitValues on
+            // this page.
             SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
 
             this.InitValues();
@@ -220,6 +220,7 @@ namespace TVWizard2ft
          */
         private void SizingPage_Closing(Object sender, System.ComponentModel.CancelEventArgs e)
         {
+            SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
             // Undo happens only while this page is still the current page. When NextPage moves on,
             // it closes the page before updating currentP. After data.top moves to the exit page,
             // currentP no longer matches, so the forced settings are kept.

@@ -303,9 +303,9 @@ namespace TVWizard2ft
                 if (data.TvType != type) return;
 
 
-                // This is checked against the analog overscan only, so with a digital overscan set
-                // and no analog one, the digital size picked above is replaced by the default.
-                if (overscan == -1)
+                // With neither an analog overscan nor, for a digital TV, a digital one, the
+                // default size is used.
+                if (overscan == -1 && !(data.DigitalSelected == true && Digitaloverscan != -1))
                     data.defSz = (int)data.TvObj.SizeDefault;
                 data.defPX = (int)data.TvObj.PosXDefault;
                 data.defPY = (int)data.TvObj.PosYDefault;

@@ -113,10 +113,11 @@ namespace TVWizard2ft
 
             //If Chipset not greater than BW and Non-Cloverwicky system , pops up msg "This utility is Min Reqd Error desc... and exit the app, else continue.
             object ivalue = 0;
-            // GetValue returns ivalue (boxed 0) when the key exists but IsInternal is absent, so a
-            // missing value counts as 0; the unbox to int needs the stored value to be a DWORD.
+            // GetValue returns ivalue (boxed 0) when the key exists but IsInternal is absent, and
+            // null when the key is missing, so both count as 0; the unbox to int needs the stored
+            // value to be a DWORD.
             object iinternal = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Intel\Display\igfxcui\igfxcfg","IsInternal",ivalue);
-            int value = (int)iinternal;
+            int value = (int)(iinternal ?? ivalue);
             // The error path needs both conditions: IsInternal is 0 or absent, and
             // IsChipsetAboveBW is 0.
             if((value == (int)ivalue) && (data.TvObj.IsChipsetAboveBW == 0))  //This reg key Only present in Clarkdale systems
@@ -134,10 +135,10 @@ namespace TVWizard2ft
 
             //If no latest IGFX version pops up msg "Your driver is older than... and click yes and newer igfx driver to update, else continue.
             object iisGT = 0;
-            // A missing IsUpdateNOTRequired also yields 0, so it triggers the update prompt just
-            // as an explicit 0 does.
+            // A missing IsUpdateNOTRequired, or a missing key, also yields 0, so it triggers the
+            // update prompt just as an explicit 0 does.
             object iGt = Registry.GetValue(@"HKEY_LOCAL_MACHINE\software\Intel\Display\igfxcui\igfxcfg", "IsUpdateNOTRequired", iisGT);
-            int irfreq = (int)iGt;
+            int irfreq = (int)(iGt ?? iisGT);
             if(irfreq == (int)iisGT)
             {
                 Welcome whd = new Welcome();
@@ -367,6 +368,7 @@ namespace TVWizard2ft
 			{
 				Lang.Focus();
 				e.Handled = true;
+				return;
 			}
 			TraversalRequest request;
 		   FocusNavigationDirection direction = FocusNavigationDirection.Next;
@@ -442,10 +444,11 @@ namespace TVWizard2ft
 		{
 			if(sender.Equals(Nxt))
 			{
-				// Requires a selected item, and Init preselects one only when data.culture matches
-				// an item.
+				// Init preselects an item only when data.culture matches one; with no item
+				// selected, data.culture is kept.
 				ListBoxItem Item =(ListBoxItem) Lang.SelectedItem;
-				data.culture = Item.Name.Replace('_','-');				
+				if (Item != null)
+					data.culture = Item.Name.Replace('_','-');				
 				System.Globalization.CultureInfo U_Culture = new System.Globalization.CultureInfo(data.culture);
 				try
 				{

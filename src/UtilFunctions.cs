@@ -325,9 +325,9 @@ namespace TVWizard2ft
 
             else
             {
-                // Runs even when auto is false. If the file gave no analog overscan, defSz becomes
-                // the driver default here, replacing any digital value set in the auto block.
-                if(overscan == -1)
+                // Runs even when auto is false. If the file gave neither an analog overscan nor,
+                // with digital selected, a digital one, defSz becomes the driver default here.
+                if(overscan == -1 && !(data.DigitalSelected && Digitaloverscan != -1))
                 data.defSz = (int)data.TvObj.SizeDefault;
             }
 

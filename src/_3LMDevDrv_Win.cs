@@ -36,7 +36,9 @@ namespace TVWizard2ft
 			
 			string cn;
 			Image img=new Image();
-			// MyInit runs again on every display change, and each run adds this handler once more.
+			// MyInit runs again on every display change, so the handler is removed before it is
+			// added, and Init removes it when the page closes.
+			SystemEvents.DisplaySettingsChanged -= new EventHandler(this.Displaychange);
 			SystemEvents.DisplaySettingsChanged += new EventHandler(this.Displaychange);
 
 			int tyy=data.TvObj.TvType;
@@ -157,7 +159,7 @@ namespace TVWizard2ft
 		private void Init(object sender, EventArgs args)
 		{
 			Closing += data.CommonUtils.Welcome_Closing;
-		
+			Closed += delegate { SystemEvents.DisplaySettingsChanged -= new EventHandler(this.Displaychange); };
 			MyInit();
 		}
 		
@@ -174,6 +176,7 @@ namespace TVWizard2ft
 			{
 				Country.Focus();
 				e.Handled = true;
+				return;
 			}
 			FocusNavigationDirection focusDirection = FocusNavigationDirection.Next;
 			switch (e.Key)
@@ -189,14 +192,14 @@ namespace TVWizard2ft
 				case Key.Up:
 					Country.Focus();
 					e.Handled = true;
-					break;
+					return;
 				case Key.Enter:
 					if (!Bac.IsFocused && !Nxt.IsFocused && !Can.IsFocused)
 					{
 						Nxt.Focus();
 						e.Handled = true;
 					}
-					break;
+					return;
 			}
 			TraversalRequest tRequest = new TraversalRequest(focusDirection);
 			tRequest.Wrapped = true;

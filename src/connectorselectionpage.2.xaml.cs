@@ -39,6 +39,7 @@ namespace TVWizard2ft
             Next.Content = Application.Current.Properties["Next"];            
             Cancel.Content = Application.Current.Properties["Cancel"];
             Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
+            Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(Loaded); };
 
             // Custom.xml is optional. If it is missing or unreadable, doc stays empty, every tag
             // lookup below finds nothing, and the XAML defaults stay in place.
@@ -108,7 +109,8 @@ namespace TVWizard2ft
             WindowStyle = WindowStyle.None;
 
             // The second assignment overwrites the first, so only ConnectedTVOut decides the
-            // preselection. Codes other than the three known ones leave S-Video checked.
+            // preselection. Codes other than the three known ones leave S-Video checked, and
+            // ConnSel then sets ConType to the checked choice.
             data.ConType = data.TvObj.ActiveTVConnector;
             data.ConType = data.TvObj.ConnectedTVOut;
             if (data.ConType == SVideoConnector)
@@ -117,6 +119,7 @@ namespace TVWizard2ft
                 Composite.IsChecked = true;
             else if (data.ConType == ComponentConnector)
                 Component.IsChecked = true;
+            ConnSel(this, null);
             Next.Focus();
         }
 

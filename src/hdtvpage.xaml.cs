@@ -38,6 +38,8 @@ namespace TVWizard2ft
             Title = data.title;
             this.FlowDirection = data.fd;
             Image imgFormat = new Image();
+            // Removed first, so a rerun from Displaychange keeps one subscription.
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
 
             uint ti = data.TvObj.TvType;
@@ -176,6 +178,7 @@ namespace TVWizard2ft
         private void Init(object sender, EventArgs args)
         {
             Closing += new System.ComponentModel.CancelEventHandler(data.CommonUtils.Welcome_Closing);
+            Closed += delegate { Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange); };
             MyInit();
         }
 
@@ -192,7 +195,7 @@ namespace TVWizard2ft
                 {
                     Country.Focus();
                     e.Handled = true;
-
+                    return;
                 }
             }
             FocusNavigationDirection focusDirection = FocusNavigationDirection.Next;
@@ -211,15 +214,14 @@ namespace TVWizard2ft
                 case Key.Up:
                     Country.Focus();
                     e.Handled = true;
-                    break;
+                    return;
                 case Key.Enter:
                     if (!Bac.IsFocused && !Nxt.IsFocused && !Can.IsFocused)
                     {
                         Nxt.Focus();
                         e.Handled = true;
-
                     }
-                    break;
+                    return;
             }
 
             // Use the focus direction to create a TraversalRequest.

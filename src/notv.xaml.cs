@@ -46,6 +46,7 @@ namespace TVWizard2ft
             WindowStyle = WindowStyle.None;
 
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(Loaded);
+            Closed += delegate { Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded); };
 
             // Try again is preselected, so Next without a change reruns detection.
             TryBtn.IsChecked = true;
@@ -109,8 +110,9 @@ namespace TVWizard2ft
             }
             else if ((bool)ForceBtn.IsChecked)
             {
-                // With Force chosen, a digital TV is set up only in manual mode. Without a digital
-                // TV, the user picks the connector by hand.
+                // With Force chosen, a digital TV is set up as Try again sets it up: its format is
+                // picked by hand in manual mode and applied at once in automatic mode. Without a
+                // digital TV, the user picks the connector by hand.
                 if (data.TvObj.IsDigitalTVConnected != 0)
                 {
                     if (!(data.automatic))
@@ -127,6 +129,19 @@ namespace TVWizard2ft
                         ((HDTVPage)data.wizardPages[3]).InitializeComponent();
                         windowIndex = 3;
                         data.PageOrder[++data.top] = 3;
+                    }
+                    else
+                    {
+                        data.TvObj.SetTvControlTo(4);
+                        data.TvObj.Init();
+                        data.TvObj.SaveCurrentConfig();
+                        data.DigitalSelected = true;
+                        data.CommonUtils.SetConfig(true);
+
+                        data.wizardPages[5] = new SizingPage();
+                        ((SizingPage)data.wizardPages[5]).InitializeComponent();
+                        windowIndex = 5;
+                        data.PageOrder[++data.top] = 5;
                     }
                 }
                 else
@@ -234,9 +249,9 @@ namespace TVWizard2ft
             if (navigationWindow != null)
             {
                 navigationWindow.ShowsNavigationUI = false;
+                Application.Current.MainWindow.Title = data.title;
+                navigationWindow.ResizeMode = System.Windows.ResizeMode.CanResizeWithGrip;
             }
-            Application.Current.MainWindow.Title = data.title;
-            navigationWindow.ResizeMode = System.Windows.ResizeMode.CanResizeWithGrip;
             
         }
         /// <summary>

@@ -122,7 +122,8 @@ namespace TVWizard2ft
             XmlDocument doc = new XmlDocument();
 
              
-            // Any system display change reads limits and values again from data.TvObj.
+            // While the page is open, any system display change reads limits and values again
+            // from data.TvObj; SizingPage_Closing removes the handler.
             SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
                             
             
@@ -224,6 +225,7 @@ namespace TVWizard2ft
 
         private void SizingPage_Closing(Object sender, System.ComponentModel.CancelEventArgs e)
         {
+            SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
             // The cast unboxes the application property, so it must already hold a bool. Unforce
             // runs only when this page is still the top of PageOrder. NextPage pushes the exit
             // page before Close, so on that path currentP (5, set by DigitalAnalog after opening

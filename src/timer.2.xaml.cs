@@ -48,6 +48,7 @@ namespace TVWizard2ft
             dt.Start();
             No.Focus();
             SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
+            Closed += delegate { SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange); };
         }
 
         /// <summary>

@@ -82,6 +82,7 @@ namespace TVWizard2ft
             // No gets focus first, so a stray Enter or Space does not keep the new setting.
             No.Focus();
             SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
+            Closed += delegate { SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange); };
 
         }
 
