@@ -50,11 +50,11 @@ namespace TVWizard2ft
 				xdoc.Load(cn + "\\Custom.xml");    	  
 				// Walks the list backwards so removing an item does not shift the indexes still to
 				// be visited.
-				for (int k = Country.Items.Count - 1; k >= 0; k--)		
+				for (int k = Formats.Items.Count - 1; k >= 0; k--)		
 				{			
 					try			
 					{				
-						ListBoxItem LB = (ListBoxItem)Country.Items[k];
+						ListBoxItem LB = (ListBoxItem)Formats.Items[k];
 						XmlNodeList xnl = xdoc.GetElementsByTagName(LB.Name);
 						// Each item's Tag holds its format as a hex bit mask; a tag that fails to
 						// parse throws here and the item is left in the list untouched.
@@ -66,7 +66,7 @@ namespace TVWizard2ft
 							// Items with no XML element stay as they are.
 							if (((nfs & numberKey)!=numberKey)  || ((nfs & numberKey)==numberKey)&& xnl.Item(0).InnerText=="no")
 							{					
-								Country.Items.Remove(LB);				
+								Formats.Items.Remove(LB);				
 							}				
 							else
 							{
@@ -83,15 +83,15 @@ namespace TVWizard2ft
 			{
 				// Without a readable Custom.xml, only the hardware mask filters the list and
 				// labels stay as declared in XAML.
-				for (int k = Country.Items.Count - 1; k >= 0; k--)		
+				for (int k = Formats.Items.Count - 1; k >= 0; k--)		
 				{			
 					try			
 					{				
-						ListBoxItem LB = (ListBoxItem)Country.Items[k];
+						ListBoxItem LB = (ListBoxItem)Formats.Items[k];
 						uint numberKey = UInt32.Parse((string)LB.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);	
 						if ((nfs & numberKey)!=numberKey)
 						{
-						   Country.Items.Remove(LB);
+						   Formats.Items.Remove(LB);
 						}
 					}			
 					catch (Exception )			
@@ -112,15 +112,15 @@ namespace TVWizard2ft
 				// below finds no match.
 				if (data.SelFmt == 0)
 				{
-					Country.SelectedIndex = 0;			
+					Formats.SelectedIndex = 0;			
 				}		
-				for (int i = 0; i < Country.Items.Count; i++)
+				for (int i = 0; i < Formats.Items.Count; i++)
 				{
-					ListBoxItem LB = (ListBoxItem)Country.Items[i];
+					ListBoxItem LB = (ListBoxItem)Formats.Items[i];
 					uint numberKey = UInt32.Parse((string)LB.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);	
 					if (data.SelFmt == numberKey)
 					{
-						Country.SelectedIndex = i;
+						Formats.SelectedIndex = i;
 						break;
 					}
 				
@@ -130,7 +130,7 @@ namespace TVWizard2ft
 			{
 			   // Restores the index saved when Next was last pressed; this assumes the filtered
 			   // list is the same as it was then.
-			   Country.SelectedIndex = data.currentFormat;
+			   Formats.SelectedIndex = data.currentFormat;
 			  
 			}
 			Recommended.Visibility = Visibility.Hidden;
@@ -139,9 +139,9 @@ namespace TVWizard2ft
 			if (data.DigitalSelected || (data.TvType == 0 && data.Digital != 0))
 			{
 				uint x = data.TvObj.NativeResolution;
-				for (int k = 0; k < Country.Items.Count; k++)
+				for (int k = 0; k < Formats.Items.Count; k++)
 				{
-					ListBoxItem LB = (ListBoxItem)Country.Items[k];
+					ListBoxItem LB = (ListBoxItem)Formats.Items[k];
 					uint numberKey = UInt32.Parse((string)LB.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
 					if (x == numberKey)
 					{
@@ -174,7 +174,7 @@ namespace TVWizard2ft
 			// Tab from Cancel wraps focus to the format list instead of leaving the window.
 			if (Can.IsFocused && e.Key==Key.Tab)
 			{
-				Country.Focus();
+				Formats.Focus();
 				e.Handled = true;
 				return;
 			}
@@ -190,7 +190,7 @@ namespace TVWizard2ft
 					e.Handled = true;
 					break;
 				case Key.Up:
-					Country.Focus();
+					Formats.Focus();
 					e.Handled = true;
 					return;
 				case Key.Enter:
@@ -219,9 +219,9 @@ namespace TVWizard2ft
 				{
 					Bac.MoveFocus(tRequest);
 				}
-				else if (Country.IsFocused)
+				else if (Formats.IsFocused)
 				{
-					Country.MoveFocus(tRequest);
+					Formats.MoveFocus(tRequest);
 				}
 				else
 				{
@@ -241,7 +241,7 @@ namespace TVWizard2ft
 		{
 			TVImageW.Visibility = Visibility.Hidden;
 			TVImageO.Visibility = Visibility.Hidden;
-			ListBoxItem LB=(ListBoxItem) Country.SelectedItem;
+			ListBoxItem LB=(ListBoxItem) Formats.SelectedItem;
 			data.SelFmt = UInt32.Parse((string)LB.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);	
 			WideScreenTV.Visibility=Visibility.Hidden;
 			NormalTV.Visibility = Visibility.Hidden;
@@ -270,12 +270,12 @@ namespace TVWizard2ft
 		private void NextPage(object sender, EventArgs e)
 		{
 			// The selected item is read here but not used below.
-			ListBoxItem LB = (ListBoxItem)Country.SelectedValue;
+			ListBoxItem LB = (ListBoxItem)Formats.SelectedValue;
 			int nextPage = 0;
 			if (sender.Equals(Nxt))
 			{
                 // NEW for timeout (Next button)              
-                data.currentFormat = Country.SelectedIndex;                    
+                data.currentFormat = Formats.SelectedIndex;                    
 				data.CommonUtils.SetConfig(false);                   
                 data.td =new timer();
                 data.td.InitializeComponent();

@@ -56,12 +56,12 @@ namespace TVWizard2ft
                 transDoc.Load(folder + "\\" + "Custom.xml");
                 // Walks backwards because items are removed inside the loop; a forward walk would
                 // skip the item after each removal.
-                for (int cnt = Country.Items.Count - 1; cnt >= 0; cnt--)
+                for (int cnt = Formats.Items.Count - 1; cnt >= 0; cnt--)
                 {
                     // An item whose Tag fails to parse is left in the list unchanged.
                     try
                     {
-                        ListBoxItem cItem = (ListBoxItem)Country.Items[cnt];
+                        ListBoxItem cItem = (ListBoxItem)Formats.Items[cnt];
                         // Custom.xml is looked up by the item's Name, for example F720p60. Text
                         // "no" hides a supported format, and any other text replaces the label. An
                         // item with no matching element is kept even if the hardware lacks the
@@ -75,7 +75,7 @@ namespace TVWizard2ft
                         {
                             if ((avFmts & format) != format || ((avFmts & format) == format && lNodes.Item(0).InnerText == "no"))
                             {
-                                Country.Items.Remove(cItem);
+                                Formats.Items.Remove(cItem);
                             }
                             else
                             {
@@ -95,15 +95,15 @@ namespace TVWizard2ft
             {
                 // Reached when Custom.xml cannot be loaded or read. Here only the hardware mask
                 // decides, and labels stay as in the XAML.
-                for (int cnt = Country.Items.Count - 1; cnt >= 0; cnt--)
+                for (int cnt = Formats.Items.Count - 1; cnt >= 0; cnt--)
                 {
                     try
                     {
-                        ListBoxItem cItem = (ListBoxItem)Country.Items[cnt];
+                        ListBoxItem cItem = (ListBoxItem)Formats.Items[cnt];
                         uint format = UInt32.Parse((string)cItem.Tag, NumberStyles.AllowHexSpecifier);
                         if ((avFmts & format) != format)
                         {
-                            Country.Items.Remove(cItem);
+                            Formats.Items.Remove(cItem);
                         }
 
                     }
@@ -129,15 +129,15 @@ namespace TVWizard2ft
                 // as it was.
                 if (data.SelFmt == 0)
                 {
-                    Country.SelectedIndex = 0;
+                    Formats.SelectedIndex = 0;
                 }
-                for (int cnt = 0; cnt < Country.Items.Count; cnt++)
+                for (int cnt = 0; cnt < Formats.Items.Count; cnt++)
                 {
-                    ListBoxItem cItem = (ListBoxItem)Country.Items[cnt];
+                    ListBoxItem cItem = (ListBoxItem)Formats.Items[cnt];
                     uint format = UInt32.Parse((string)cItem.Tag, NumberStyles.AllowHexSpecifier);
                     if (data.SelFmt == format)
                     {
-                        Country.SelectedIndex = cnt;
+                        Formats.SelectedIndex = cnt;
                         break;
                     }
 
@@ -146,7 +146,7 @@ namespace TVWizard2ft
             else
             {
                 // Coming back from a later page, this restores the index that NextPage saved.
-                Country.SelectedIndex = data.currentFormat;
+                Formats.SelectedIndex = data.currentFormat;
             }
             this.Recommended.Visibility = Visibility.Hidden;
             // The recommendation is shown only for a digital connection, and only when the native
@@ -154,9 +154,9 @@ namespace TVWizard2ft
             if ((data.DigitalSelected || (data.TvType == 0 && data.Digital != 0)))
             {
                 uint nativeResolution = data.TvObj.NativeResolution;
-                for (int cnt = 0; cnt < Country.Items.Count; cnt++)
+                for (int cnt = 0; cnt < Formats.Items.Count; cnt++)
                 {
-                    ListBoxItem cItem = (ListBoxItem)Country.Items[cnt];
+                    ListBoxItem cItem = (ListBoxItem)Formats.Items[cnt];
                     uint format = UInt32.Parse((string)cItem.Tag, NumberStyles.AllowHexSpecifier);
                     if (nativeResolution == format)
                     {
@@ -193,7 +193,7 @@ namespace TVWizard2ft
             {
                 if (e.Key == Key.Tab)
                 {
-                    Country.Focus();
+                    Formats.Focus();
                     e.Handled = true;
                     return;
                 }
@@ -212,7 +212,7 @@ namespace TVWizard2ft
                     e.Handled = true;
                     break;
                 case Key.Up:
-                    Country.Focus();
+                    Formats.Focus();
                     e.Handled = true;
                     return;
                 case Key.Enter:
@@ -237,8 +237,8 @@ namespace TVWizard2ft
                     Nxt.MoveFocus(tRequest);
                 else if (Bac.IsFocused)
                     Bac.MoveFocus(tRequest);
-                else if (Country.IsFocused)
-                    Country.MoveFocus(tRequest);
+                else if (Formats.IsFocused)
+                    Formats.MoveFocus(tRequest);
                 else
                     Nxt.Focus();
             }
@@ -256,7 +256,7 @@ namespace TVWizard2ft
         {
             TVImageW.Visibility = Visibility.Hidden;
             TVImageO.Visibility = Visibility.Hidden;
-            ListBoxItem item = (ListBoxItem)Country.SelectedItem;
+            ListBoxItem item = (ListBoxItem)Formats.SelectedItem;
             uint format = UInt32.Parse((string)item.Tag, NumberStyles.AllowHexSpecifier);
             data.SelFmt = format;
             WideScreenTV.Visibility = Visibility.Hidden;
@@ -286,12 +286,12 @@ namespace TVWizard2ft
 
         private void NextPage(object sender, EventArgs e)
         {
-            ListBoxItem cItem = (ListBoxItem)Country.SelectedValue;
+            ListBoxItem cItem = (ListBoxItem)Formats.SelectedValue;
             int set = 0;
             if (sender.Equals(Nxt))
             {
                 // Saved before the format is applied, so Back can restore the same selection.
-                data.currentFormat = Country.SelectedIndex;
+                data.currentFormat = Formats.SelectedIndex;
                 data.CommonUtils.SetConfig(false);
                 data.td = new timer();
                 data.td.InitializeComponent();
