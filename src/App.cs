@@ -103,11 +103,11 @@ namespace TVWizard2ft
             data.CommonUtils = new UtilFunctions();
             data.CommonUtils.OnInit();
 
-            Process osramproc = Process.GetCurrentProcess();
+            Process currentProcess = Process.GetCurrentProcess();
             Process[] ByName;
 
             // Single instance: a second copy with the same process name terminates itself.
-            ByName = Process.GetProcessesByName(osramproc.ProcessName);
+            ByName = Process.GetProcessesByName(currentProcess.ProcessName);
             if (ByName.Length > 1)
             {
                 Process.GetCurrentProcess().Kill();

@@ -171,111 +171,112 @@ namespace TVWizard2ft
                 return;
 
             }
-            int welcList = (int)data.PageOrder[data.top - 1];
-            data.currentP = welcList;
-            int sett;
-            sett = (int)data.PageOrder[data.top];
+            int toOpen = (int)data.PageOrder[data.top - 1];
+            data.currentP = toOpen;
+            int toClose;
+            toClose = (int)data.PageOrder[data.top];
             // Slot numbers: 0 LangSel, 1 Default, 2 ConnectorSelectionPage, 3 HDTVPage, 4
             // SDTVPage, 5 SizingPage, 6 NoTv, 8 Welcome, 9 DigitalAnalog. In this method slot 7
             // (ExitPage) is closed but never recreated.
-            if (welcList == 8)
+            if (toOpen == 8)
             {
-                data.wizardPages[welcList] = new Welcome();
-                ((Welcome)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new Welcome();
+                ((Welcome)data.wizardPages[toOpen]).InitializeComponent();
             }
-            else if (welcList == 0)
+            else if (toOpen == 0)
             {
-                data.wizardPages[welcList] = new LangSel();
-                ((LangSel)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new LangSel();
+                ((LangSel)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 1)
+            else if (toOpen == 1)
             {
-                data.wizardPages[welcList] = new Default();
-                ((Default)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new Default();
+                ((Default)data.wizardPages[toOpen]).InitializeComponent();
             }
-            else if (welcList == 2)
+            else if (toOpen == 2)
             {
-                data.wizardPages[welcList] = new ConnectorSelectionPage();
-                ((ConnectorSelectionPage)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new ConnectorSelectionPage();
+                ((ConnectorSelectionPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 3)
+            else if (toOpen == 3)
             {
-                data.wizardPages[welcList] = new HDTVPage();
-                ((HDTVPage)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new HDTVPage();
+                ((HDTVPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 4)
+            else if (toOpen == 4)
             {
-                data.wizardPages[welcList] = new SDTVPage();
-                ((SDTVPage)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new SDTVPage();
+                ((SDTVPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 5)
+            else if (toOpen == 5)
             {
-                data.wizardPages[welcList] = new SizingPage();
-                ((SizingPage)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new SizingPage();
+                ((SizingPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 6)
+            else if (toOpen == 6)
             {
-                data.wizardPages[welcList] = new NoTv();
-                ((NoTv)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new NoTv();
+                ((NoTv)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (welcList == 9)
+            else if (toOpen == 9)
             {
-                data.wizardPages[welcList] = new DigitalAnalog();
-                ((DigitalAnalog)data.wizardPages[welcList]).InitializeComponent();
+                data.wizardPages[toOpen] = new DigitalAnalog();
+                ((DigitalAnalog)data.wizardPages[toOpen]).InitializeComponent();
             }
-            data.wizardPages[welcList].Left = data.WindowLeft;
-            data.wizardPages[welcList].Top = data.WindowTop;
-            data.wizardPages[welcList].Height = data.wizardPages[sett].Height;
-            data.wizardPages[welcList].Width = data.wizardPages[sett].Width;
+            data.wizardPages[toOpen].Left = data.WindowLeft;
+            data.wizardPages[toOpen].Top = data.WindowTop;
+            data.wizardPages[toOpen].Height = data.wizardPages[toClose].Height;
+            data.wizardPages[toOpen].Width = data.wizardPages[toClose].Width;
             // The previous page is shown before the current one closes, so a wizard window stays
             // open throughout.
-            data.wizardPages[welcList].Show();
-            welcList = sett;
+            data.wizardPages[toOpen].Show();
+            // toOpen is reused to hold the index of the page being closed.
+            toOpen = toClose;
 
-            if (welcList == 1)
+            if (toOpen == 1)
             {
-                ((Default)data.wizardPages[welcList]).Close();
+                ((Default)data.wizardPages[toOpen]).Close();
             }
-            else if (welcList == 2)
+            else if (toOpen == 2)
             {
-                ((ConnectorSelectionPage)data.wizardPages[welcList]).Close();
-
-            }
-            else if (welcList == 3)
-            {
-                ((HDTVPage)data.wizardPages[welcList]).Close();
+                ((ConnectorSelectionPage)data.wizardPages[toOpen]).Close();
 
             }
-            else if (welcList == 4)
+            else if (toOpen == 3)
             {
-                ((SDTVPage)data.wizardPages[welcList]).Close();
+                ((HDTVPage)data.wizardPages[toOpen]).Close();
 
             }
-            else if (welcList == 5)
+            else if (toOpen == 4)
             {
-                ((SizingPage)data.wizardPages[welcList]).Close();
+                ((SDTVPage)data.wizardPages[toOpen]).Close();
+
             }
-            else if (welcList == 6)
+            else if (toOpen == 5)
             {
-                ((NoTv)data.wizardPages[welcList]).Close();
+                ((SizingPage)data.wizardPages[toOpen]).Close();
             }
-            else if (welcList == 0)
+            else if (toOpen == 6)
             {
-                ((LangSel)data.wizardPages[welcList]).Close();
+                ((NoTv)data.wizardPages[toOpen]).Close();
             }
-            else if (welcList == 7)
+            else if (toOpen == 0)
             {
-                ((ExitPage)data.wizardPages[welcList]).Close();
+                ((LangSel)data.wizardPages[toOpen]).Close();
             }
-            else if (welcList == 9)
+            else if (toOpen == 7)
             {
-                ((DigitalAnalog)data.wizardPages[welcList]).Close();
+                ((ExitPage)data.wizardPages[toOpen]).Close();
+            }
+            else if (toOpen == 9)
+            {
+                ((DigitalAnalog)data.wizardPages[toOpen]).Close();
             }
             // Popped only after the current page has been closed.
             data.top--;

@@ -399,8 +399,8 @@ namespace TVWizard2ft
                 // CountryFmt values are parsed as decimal here, while the format Tags are parsed
                 // as hex. A country whose format is not in the filtered list leaves the selection
                 // unchanged.
-                String hexVal = "" + data.CountryFmt[selCntry];
-                data.SelFmt = (uint)int.Parse(hexVal);
+                String decimalVal = "" + data.CountryFmt[selCntry];
+                data.SelFmt = (uint)int.Parse(decimalVal);
 
                 for (int i = 0; i < Formats.Items.Count; i++)
                 {

@@ -640,9 +640,9 @@ namespace TVWizard2ft
                 for (i = 0; i < GLBNames.Length; i++)
                 {
                     String currentGLB = GLBNames[i];
-                    String fistCharCurrentGLB = currentGLB.Substring(0, 2);
+                    String firstCharsCurrentGLB = currentGLB.Substring(0, 2);
 
-                    if (fistCharCurrentGLB == firstChars)
+                    if (firstCharsCurrentGLB == firstChars)
                     {
                         data.culture = GLBNames[i];
                         break;
