@@ -143,7 +143,7 @@ namespace TVWizard2ft
         {
             if (sender.Equals(this.Nxt))
             {
-                object read;
+                int read;
                 ListBoxItem item = (ListBoxItem)Lang.SelectedItem;
                 // With no item selected, the culture found at start is kept.
                 if (item != null)
@@ -156,7 +156,7 @@ namespace TVWizard2ft
                 {
                     ci = new CultureInfo(data.culture);
                     read = (int)Application.Current.Properties[data.culture];
-                    if ((int)read != 1)
+                    if (read != 1)
                     {
                         ci = new CultureInfo("en-US");
                     }
@@ -172,9 +172,9 @@ namespace TVWizard2ft
                 ((Default)data.wizardPages[1]).InitializeComponent();
                 data.wizardPages[1].Height = this.Height;
                 data.wizardPages[1].Width = this.Width;
-                ((Default)data.wizardPages[1]).Left = data.WindowLeft;
-                ((Default)data.wizardPages[1]).Top = data.WindowTop;
-                ((Default)data.wizardPages[1]).Show();
+                data.wizardPages[1].Left = data.WindowLeft;
+                data.wizardPages[1].Top = data.WindowTop;
+                data.wizardPages[1].Show();
                 // Pushes page 1 onto the PageOrder stack. data.top is always the slot of the
                 // current page.
                 data.PageOrder[data.top = data.top + 1] = 1;

@@ -427,7 +427,7 @@ namespace TVWizard2ft
 
             if (tvd == 1)
             {
-                if (data.PageOrder[data.top] == (uint)WizardPage.Exiting || (int)data.currentP == (int)WizardPage.Exiting)
+                if (data.PageOrder[data.top] == (uint)WizardPage.Exiting || data.currentP == (int)WizardPage.Exiting)
                 {
                 }
 
@@ -917,7 +917,7 @@ namespace TVWizard2ft
             {
                 // Nothing is done while on ExitPage or Exiting, because those paths end the wizard
                 // themselves.
-                if (data.currentP == (int)WizardPage.ExitPage || data.PageOrder[data.top] == (uint)WizardPage.ExitPage || data.PageOrder[data.top] == (uint)WizardPage.Exiting || (int)data.currentP == (int)WizardPage.Exiting)
+                if (data.currentP == (int)WizardPage.ExitPage || data.PageOrder[data.top] == (uint)WizardPage.ExitPage || data.PageOrder[data.top] == (uint)WizardPage.Exiting || data.currentP == (int)WizardPage.Exiting)
                 { }
                 else
                 {

@@ -37,7 +37,7 @@ namespace TVWizard2ft
 
         void Main_KeyDown(object sender, KeyEventArgs e)
         {
-            if (((Key)e.SystemKey).ToString() == "F4")
+            if (e.SystemKey.ToString() == "F4")
                 data.CommonUtils.Unforce();
 
             // Tab from Cancel focuses DigitalRadio and marks the key handled but does not return.

@@ -41,7 +41,7 @@ namespace TVWizard2ft
         {
             // Alt+F4 here only moves focus to Nxt; unlike the other pages, it does not call
             // Unforce.
-            if (((Key)e.SystemKey).ToString() == "F4")          
+            if (e.SystemKey.ToString() == "F4")          
             {               
                 Nxt.Focus();
             }

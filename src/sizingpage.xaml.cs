@@ -232,7 +232,7 @@ namespace TVWizard2ft
             // this page) differs from PageOrder[top] (7) and Unforce is skipped.
             if ((bool)Application.Current.Properties["sizingpage"])
             {
-                if (data.currentP == (long)data.PageOrder[data.top])
+                if (data.currentP == data.PageOrder[data.top])
                 {
                     data.CommonUtils.Unforce();
                 }
@@ -243,7 +243,7 @@ namespace TVWizard2ft
         void Main_KeyDown(object sender, KeyEventArgs e)
         {
             // Alt+F4 arrives as a system key, so SystemKey rather than Key is compared.
-            if (((Key)e.SystemKey).ToString() == "F4")
+            if (e.SystemKey.ToString() == "F4")
                 data.CommonUtils.Unforce();
             // Tab from Can wraps focus back to the first size button.
             if (Can.IsFocused)
