@@ -99,8 +99,6 @@ namespace TVWizard2ft
 
         private void OnMinimizeButtonClick(object sender, RoutedEventArgs e)
         {
-            Button minimizeButton = sender as Button;
-
             // Minimizes the window of the page on top of PageOrder, not the window that holds the
             // sender.
             Window wpfWindow = data.wizardPages[(int)data.PageOrder[data.top]];

@@ -43,7 +43,6 @@ namespace TVWizard2ft
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
             this.Title = data.title;
             this.FlowDirection = data.fd;
-            ResourceManager rm = new ResourceManager("TVWizard2ft.Resources.Resource", Assembly.GetExecutingAssembly());
 
 
             var culture = new CultureInfo(data.culture);
@@ -448,7 +447,7 @@ namespace TVWizard2ft
         public void Displaychange(Object sender, EventArgs e)
         {
 
-            MyInit(); ;
+            MyInit();
         }
 
     }

@@ -570,8 +570,7 @@ namespace TVWizard2ft
             // Registry.GetValue returns the default "ENU" when the value name is missing, and null
             // when the key itself is missing. A null or unknown code matches nothing and leaves
             // "en-US".
-            object regLang = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Intel\Display\igfxcui\TVWizard", "TVWizardLangID", DefaultLangUI);
-            String AssignedLangNameDriverPropName = (String)regLang;
+            String AssignedLangNameDriverPropName = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Intel\Display\igfxcui\TVWizard", "TVWizardLangID", DefaultLangUI);
 
             int index = 0;
             for (index = 0; index < LangNamesDriverPropName.Length; index++)

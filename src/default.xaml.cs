@@ -81,14 +81,13 @@ namespace TVWizard2ft
             Cancel.Content = Application.Current.Properties["Cancel"];
             XmlDocument doc = new XmlDocument();
 
-            doc = new XmlDocument();
             // Any failure loading Custom.xml is swallowed, and startup continues.
             try
             {
                 string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
                 doc.Load(path + "\\Custom.xml");
             }
-            catch (Exception ex)
+            catch (Exception)
             { }
 
             // The radio buttons reflect the mode chosen earlier, so it shows again when this page

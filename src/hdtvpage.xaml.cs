@@ -37,7 +37,6 @@ namespace TVWizard2ft
             Can.Content = Application.Current.Properties["Cancel"];
             Title = data.title;
             this.FlowDirection = data.fd;
-            Image imgFormat = new Image();
             // Removed first, so a rerun from Displaychange keeps one subscription.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
@@ -286,7 +285,6 @@ namespace TVWizard2ft
 
         private void NextPage(object sender, EventArgs e)
         {
-            ListBoxItem cItem = (ListBoxItem)Formats.SelectedValue;
             int set = 0;
             if (sender.Equals(Nxt))
             {

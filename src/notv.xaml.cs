@@ -36,7 +36,6 @@ namespace TVWizard2ft
             Cancel.Content = Application.Current.Properties["Cancel"];
             this.FlowDirection = data.fd;
             data.backing = false;
-            XmlDocument doc = new XmlDocument();
             // Back is hidden, so the Back branch of NextPage runs only if it is made visible
             // again.
             Back.Visibility = Visibility.Collapsed;

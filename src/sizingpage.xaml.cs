@@ -119,7 +119,6 @@ namespace TVWizard2ft
             PY = data.PY;
             Sz = data.CSz;
 
-            XmlDocument doc = new XmlDocument();
 
              
             // While the page is open, any system display change reads limits and values again

@@ -42,13 +42,12 @@ namespace TVWizard2ft
             this.KeyDown += new KeyEventHandler(Main_KeyDown);
             Left = data.WindowLeft;
             Top = data.WindowTop;
-            object retValue = 1;
             // A stored value of 1 means show the wizard; a missing value or any other number
             // checks DontShow. The int cast expects a DWORD value.
             object ret = Registry.GetValue(@"HKEY_CURRENT_USER\Software\Intel\Display\igfxcui\TVWizard", "EnableTvWizard", null);
             if (ret != null)
             {
-                if ((int)ret == (int)retValue)
+                if ((int)ret == 1)
                 {
                     DontShow.IsChecked = false;
                 }
