@@ -43,8 +43,8 @@ namespace TVWizard2ft
 			SVideo.IsChecked = true;
 			Next.Content = Application.Current.Properties["Next"];
 			Cancel.Content = Application.Current.Properties["Cancel"];
-			Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
-			Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(Loaded); };
+			Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(OnLoadCompleted);
+			Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(OnLoadCompleted); };
 
 			// If Custom.xml is missing or malformed, config stays empty, every
 			// GetElementsByTagName below returns no nodes, and all five choices keep their XAML
@@ -454,7 +454,7 @@ namespace TVWizard2ft
 			// unchanged.
 			data.currentP = (int)data.PageOrder[data.top];
 		}
-		private void Loaded(object sender, EventArgs e)
+		private void OnLoadCompleted(object sender, EventArgs e)
 		{
 
 		}

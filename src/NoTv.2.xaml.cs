@@ -20,8 +20,8 @@ namespace TVWizard2ft
             Back.Visibility = Visibility.Collapsed;
             Force.Focus();
             this.WindowStyle = WindowStyle.None;
-            Application.Current.LoadCompleted += Loaded;
-            Closed += delegate { Application.Current.LoadCompleted -= Loaded; };
+            Application.Current.LoadCompleted += OnLoadCompleted;
+            Closed += delegate { Application.Current.LoadCompleted -= OnLoadCompleted; };
             TryBtn.IsChecked = true;
         }
 
@@ -186,7 +186,7 @@ namespace TVWizard2ft
             data.currentP = (int)data.PageOrder[data.top];
         }
 
-        private void Loaded(object sender, EventArgs e)
+        private void OnLoadCompleted(object sender, EventArgs e)
         {
             // Only a NavigationWindow as the main window is set up; any other, or none, is left.
             NavigationWindow Window = Application.Current.MainWindow as NavigationWindow;

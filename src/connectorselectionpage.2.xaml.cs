@@ -38,8 +38,8 @@ namespace TVWizard2ft
             SVideo.IsChecked = true;
             Next.Content = Application.Current.Properties["Next"];            
             Cancel.Content = Application.Current.Properties["Cancel"];
-            Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
-            Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(Loaded); };
+            Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(OnLoadCompleted);
+            Closed += delegate { Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(OnLoadCompleted); };
 
             // Custom.xml is optional. If it is missing or unreadable, doc stays empty, every tag
             // lookup below finds nothing, and the XAML defaults stay in place.
@@ -333,7 +333,7 @@ namespace TVWizard2ft
 		data.currentP = (int)data.PageOrder[data.top];
         }
 
-        private void Loaded(object sender, EventArgs e)
+        private void OnLoadCompleted(object sender, EventArgs e)
         {
         }
     }  

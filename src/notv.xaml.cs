@@ -44,8 +44,8 @@ namespace TVWizard2ft
             //改动发现在CW分辨率时，一个页面中有滚动条
             WindowStyle = WindowStyle.None;
 
-            Application.Current.LoadCompleted += new LoadCompletedEventHandler(Loaded);
-            Closed += delegate { Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded); };
+            Application.Current.LoadCompleted += new LoadCompletedEventHandler(OnLoadCompleted);
+            Closed += delegate { Application.Current.LoadCompleted -= new LoadCompletedEventHandler(OnLoadCompleted); };
 
             // Try again is preselected, so Next without a change reruns detection.
             TryBtn.IsChecked = true;
@@ -241,7 +241,7 @@ namespace TVWizard2ft
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Loaded(Object sender, EventArgs e)
+        private void OnLoadCompleted(Object sender, EventArgs e)
         {
             //ShowsNavigationUI: false; ResizeMode: CanResizeWithGrip
             NavigationWindow navigationWindow = Application.Current.MainWindow as NavigationWindow;
