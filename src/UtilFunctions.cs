@@ -80,9 +80,9 @@ namespace TVWizard2ft
                     data.Forced = false;
                 }
 
-                // 64 is the same value as the 0x40 that Unforce sends when the connector was not
+                // Automatic connector selection, which Unforce also sends when the connector was not
                 // forced here.
-                data.TvObj.SetTvConnector(64);
+                data.TvObj.SetTvConnector((uint)TVDACS.IGFX_FLAG_AUTO_CONNECTOR_SELECTION);
 
                 // If no TV type is reported after that call but a connector was remembered, that
                 // connector is set again and Forced is marked, so Unforce later skips resetting
@@ -402,7 +402,7 @@ namespace TVWizard2ft
         {
             if (!data.Forced)
             {
-                data.TvObj.SetTvConnector(0x40);
+                data.TvObj.SetTvConnector((uint)TVDACS.IGFX_FLAG_AUTO_CONNECTOR_SELECTION);
             }
 
             if (data.TvSet)
