@@ -183,10 +183,10 @@ namespace TVWizard2ft
                 // A dual-active TV goes straight to Exiting, page 10.
                 if (data.TvObj.IsTVDualActive == 1)
                 {
-                    data.PageOrder[data.top = data.top + 1] = 10;
-                    ((Default)data.wizardPages[1]).InitializeComponent();
-                    ((Exiting)data.wizardPages[10]).InitializeComponent();
-                    ((Exiting)data.wizardPages[10]).Show();
+                    data.PageOrder[data.top = data.top + 1] = (uint)WizardPage.Exiting;
+                    ((Default)data.wizardPages[(int)WizardPage.Default]).InitializeComponent();
+                    ((Exiting)data.wizardPages[(int)WizardPage.Exiting]).InitializeComponent();
+                    ((Exiting)data.wizardPages[(int)WizardPage.Exiting]).Show();
                 }
                 else
                 {
@@ -205,14 +205,14 @@ namespace TVWizard2ft
                     // Resets the stack so Welcome, page 8, sits in slot 0, which NavigateBack
                     // treats as the first page.
                     data.top = -1;
-                    data.PageOrder[data.top = data.top + 1] = 8;
+                    data.PageOrder[data.top = data.top + 1] = (uint)WizardPage.Welcome;
                     // Starting position. Later pages follow the user's drags through
                     // WindowLeft/WindowTop.
                     data.WindowLeft = 100;
                     data.WindowTop = 100;
-                    ((Default)data.wizardPages[1]).InitializeComponent();
-                    ((Welcome)data.wizardPages[8]).InitializeComponent();
-                    ((Welcome)data.wizardPages[8]).Show();
+                    ((Default)data.wizardPages[(int)WizardPage.Default]).InitializeComponent();
+                    ((Welcome)data.wizardPages[(int)WizardPage.Welcome]).InitializeComponent();
+                    ((Welcome)data.wizardPages[(int)WizardPage.Welcome]).Show();
 
                     Application.Current.Properties["sizingpage"] = true;
                 }

@@ -413,23 +413,23 @@ namespace TVWizard2ft
 					if (data.ConType == ComponentConnector)
 					{
 						// If the connector selected is Component, check for HD display
-						data.wizardPages[3] = new HDTVPage();
-						((HDTVPage)(data.wizardPages[3])).InitializeComponent();
-						nextPage = 3;
+						data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+						((HDTVPage)(data.wizardPages[(int)WizardPage.HDTVPage])).InitializeComponent();
+						nextPage = (int)WizardPage.HDTVPage;
 						// The page index is pushed onto PageOrder so a later Back can pop it. For
 						// example, with top at 2, choosing Component sets PageOrder[3] = 3 and top
 						// = 3.
-						data.PageOrder[++data.top] = 3;
+						data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
 
 					}
 					else
 					{
 						// If tv out type is other than Component, navigate to SDTVPage
 
-						data.wizardPages[4] = new SDTVPage();
-						((SDTVPage)(data.wizardPages[4])).InitializeComponent();
-						nextPage = 4;
-						data.PageOrder[++data.top] = 4;
+						data.wizardPages[(int)WizardPage.SDTVPage] = new SDTVPage();
+						((SDTVPage)(data.wizardPages[(int)WizardPage.SDTVPage])).InitializeComponent();
+						nextPage = (int)WizardPage.SDTVPage;
+						data.PageOrder[++data.top] = (uint)WizardPage.SDTVPage;
 					}
 				}
 

@@ -168,16 +168,16 @@ namespace TVWizard2ft
                 // Set before Default is created so that page loads in the chosen UI language.
                 Thread.CurrentThread.CurrentUICulture = ci;
                 // A fresh instance is needed because a closed WPF window cannot be shown again.
-                data.wizardPages[1] = new Default();
-                ((Default)data.wizardPages[1]).InitializeComponent();
-                data.wizardPages[1].Height = this.Height;
-                data.wizardPages[1].Width = this.Width;
-                data.wizardPages[1].Left = data.WindowLeft;
-                data.wizardPages[1].Top = data.WindowTop;
-                data.wizardPages[1].Show();
+                data.wizardPages[(int)WizardPage.Default] = new Default();
+                ((Default)data.wizardPages[(int)WizardPage.Default]).InitializeComponent();
+                data.wizardPages[(int)WizardPage.Default].Height = this.Height;
+                data.wizardPages[(int)WizardPage.Default].Width = this.Width;
+                data.wizardPages[(int)WizardPage.Default].Left = data.WindowLeft;
+                data.wizardPages[(int)WizardPage.Default].Top = data.WindowTop;
+                data.wizardPages[(int)WizardPage.Default].Show();
                 // Pushes page 1 onto the PageOrder stack. data.top is always the slot of the
                 // current page.
-                data.PageOrder[data.top = data.top + 1] = 1;
+                data.PageOrder[data.top = data.top + 1] = (uint)WizardPage.Default;
                 // The next page is shown before this one closes, so the application never has zero
                 // open windows.
                 Close();

@@ -176,53 +176,53 @@ namespace TVWizard2ft
             // Slot numbers: 0 LangSel, 1 Default, 2 ConnectorSelectionPage, 3 HDTVPage, 4
             // SDTVPage, 5 SizingPage, 6 NoTv, 8 Welcome, 9 DigitalAnalog. In this method slot 7
             // (ExitPage) is closed but never recreated.
-            if (toOpen == 8)
+            if (toOpen == (int)WizardPage.Welcome)
             {
                 data.wizardPages[toOpen] = new Welcome();
                 ((Welcome)data.wizardPages[toOpen]).InitializeComponent();
             }
-            else if (toOpen == 0)
+            else if (toOpen == (int)WizardPage.LangSel)
             {
                 data.wizardPages[toOpen] = new LangSel();
                 ((LangSel)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 1)
+            else if (toOpen == (int)WizardPage.Default)
             {
                 data.wizardPages[toOpen] = new Default();
                 ((Default)data.wizardPages[toOpen]).InitializeComponent();
             }
-            else if (toOpen == 2)
+            else if (toOpen == (int)WizardPage.ConnectionSelection)
             {
                 data.wizardPages[toOpen] = new ConnectorSelectionPage();
                 ((ConnectorSelectionPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 3)
+            else if (toOpen == (int)WizardPage.HDTVPage)
             {
                 data.wizardPages[toOpen] = new HDTVPage();
                 ((HDTVPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 4)
+            else if (toOpen == (int)WizardPage.SDTVPage)
             {
                 data.wizardPages[toOpen] = new SDTVPage();
                 ((SDTVPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 5)
+            else if (toOpen == (int)WizardPage.Sizing)
             {
                 data.wizardPages[toOpen] = new SizingPage();
                 ((SizingPage)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 6)
+            else if (toOpen == (int)WizardPage.NoTv)
             {
                 data.wizardPages[toOpen] = new NoTv();
                 ((NoTv)data.wizardPages[toOpen]).InitializeComponent();
 
             }
-            else if (toOpen == 9)
+            else if (toOpen == (int)WizardPage.DualTVPage)
             {
                 data.wizardPages[toOpen] = new DigitalAnalog();
                 ((DigitalAnalog)data.wizardPages[toOpen]).InitializeComponent();
@@ -237,42 +237,42 @@ namespace TVWizard2ft
             // toOpen is reused to hold the index of the page being closed.
             toOpen = toClose;
 
-            if (toOpen == 1)
+            if (toOpen == (int)WizardPage.Default)
             {
                 ((Default)data.wizardPages[toOpen]).Close();
             }
-            else if (toOpen == 2)
+            else if (toOpen == (int)WizardPage.ConnectionSelection)
             {
                 ((ConnectorSelectionPage)data.wizardPages[toOpen]).Close();
 
             }
-            else if (toOpen == 3)
+            else if (toOpen == (int)WizardPage.HDTVPage)
             {
                 ((HDTVPage)data.wizardPages[toOpen]).Close();
 
             }
-            else if (toOpen == 4)
+            else if (toOpen == (int)WizardPage.SDTVPage)
             {
                 ((SDTVPage)data.wizardPages[toOpen]).Close();
 
             }
-            else if (toOpen == 5)
+            else if (toOpen == (int)WizardPage.Sizing)
             {
                 ((SizingPage)data.wizardPages[toOpen]).Close();
             }
-            else if (toOpen == 6)
+            else if (toOpen == (int)WizardPage.NoTv)
             {
                 ((NoTv)data.wizardPages[toOpen]).Close();
             }
-            else if (toOpen == 0)
+            else if (toOpen == (int)WizardPage.LangSel)
             {
                 ((LangSel)data.wizardPages[toOpen]).Close();
             }
-            else if (toOpen == 7)
+            else if (toOpen == (int)WizardPage.ExitPage)
             {
                 ((ExitPage)data.wizardPages[toOpen]).Close();
             }
-            else if (toOpen == 9)
+            else if (toOpen == (int)WizardPage.DualTVPage)
             {
                 ((DigitalAnalog)data.wizardPages[toOpen]).Close();
             }

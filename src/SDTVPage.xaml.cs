@@ -351,14 +351,14 @@ namespace TVWizard2ft
                 }
                 else
                 {
-                    pg = 5;
+                    pg = (int)WizardPage.Sizing;
 
                     data.TvSet = true;
-                    data.wizardPages[5] = new SizingPage();
-                    ((SizingPage)data.wizardPages[5]).InitializeComponent();
+                    data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                    ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
                     // Pushes the sizing page onto the page stack, so currentP below reads the new
                     // top. Back and Cancel leave the stack as it is.
-                    data.PageOrder[++data.top] = 5;
+                    data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
                 }
 			}
 			else

@@ -153,10 +153,10 @@ namespace TVWizard2ft
             // between them on the DigitalAnalog page.
             if (data.TvType != 0 && data.Digital != 0)     /*正常情况下*/
             {
-                data.wizardPages[9] = new DigitalAnalog();
-                ((DigitalAnalog)data.wizardPages[9]).InitializeComponent();
-                windowIndex = 9;
-                data.PageOrder[++data.top] = 9;
+                data.wizardPages[(int)WizardPage.DualTVPage] = new DigitalAnalog();
+                ((DigitalAnalog)data.wizardPages[(int)WizardPage.DualTVPage]).InitializeComponent();
+                windowIndex = (int)WizardPage.DualTVPage;
+                data.PageOrder[++data.top] = (uint)WizardPage.DualTVPage;
             }
             else
             {
@@ -165,45 +165,45 @@ namespace TVWizard2ft
                 {
                     // Forced manual setup goes to connector selection even with nothing detected.
                     // This check comes before the no-TV test.
-                    data.wizardPages[2] = new ConnectorSelectionPage();
-                    ((ConnectorSelectionPage)data.wizardPages[2]).InitializeComponent();
-                    windowIndex = 2;
-                    data.PageOrder[++data.top] = 2;
+                    data.wizardPages[(int)WizardPage.ConnectionSelection] = new ConnectorSelectionPage();
+                    ((ConnectorSelectionPage)data.wizardPages[(int)WizardPage.ConnectionSelection]).InitializeComponent();
+                    windowIndex = (int)WizardPage.ConnectionSelection;
+                    data.PageOrder[++data.top] = (uint)WizardPage.ConnectionSelection;
                 }
                 //Neither a digital or analog TV connected
                 else if (data.TvType == 0 && data.Digital == 0)
                 {
                     // With neither an analog type nor a digital connection, the no-TV page opens.
-                    data.wizardPages[6] = new NoTv();
-                    ((NoTv)data.wizardPages[6]).InitializeComponent();
-                    windowIndex = 6;
-                    data.PageOrder[++data.top] = 6;
+                    data.wizardPages[(int)WizardPage.NoTv] = new NoTv();
+                    ((NoTv)data.wizardPages[(int)WizardPage.NoTv]).InitializeComponent();
+                    windowIndex = (int)WizardPage.NoTv;
+                    data.PageOrder[++data.top] = (uint)WizardPage.NoTv;
                 }//Manaul setup selected
                 else if (!data.automatic)
                 {
                     if (data.demoMode == true)
                     {
                         // Demo mode always offers the digital/analog choice.
-                        data.wizardPages[9] = new DigitalAnalog();
-                        ((DigitalAnalog)data.wizardPages[9]).InitializeComponent();
-                        windowIndex = 9;
-                        data.PageOrder[++data.top] = 9;
+                        data.wizardPages[(int)WizardPage.DualTVPage] = new DigitalAnalog();
+                        ((DigitalAnalog)data.wizardPages[(int)WizardPage.DualTVPage]).InitializeComponent();
+                        windowIndex = (int)WizardPage.DualTVPage;
+                        data.PageOrder[++data.top] = (uint)WizardPage.DualTVPage;
                     }
                     else if (data.TvType == 1 && data.Digital == 0)
                     {
                         // Analog type 1 with no digital goes to SDTV. Every other manual case goes
                         // to HDTV.
-                        data.wizardPages[4] = new SDTVPage();
-                        windowIndex = 4;
-                        ((SDTVPage)data.wizardPages[4]).InitializeComponent();
-                        data.PageOrder[++data.top] = 4;
+                        data.wizardPages[(int)WizardPage.SDTVPage] = new SDTVPage();
+                        windowIndex = (int)WizardPage.SDTVPage;
+                        ((SDTVPage)data.wizardPages[(int)WizardPage.SDTVPage]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.SDTVPage;
                     }
                     else
                     {
-                        data.wizardPages[3] = new HDTVPage();
-                        windowIndex = 3;
-                        ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                        data.PageOrder[++data.top] = 3;
+                        data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                        windowIndex = (int)WizardPage.HDTVPage;
+                        ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                     }
                 }
                 else
@@ -230,10 +230,10 @@ namespace TVWizard2ft
 
                     if ((string)Application.Current.Properties["Timer"] != "Cancel")
                     {
-                        data.wizardPages[5] = new SizingPage();
-                        windowIndex = 5;
-                        ((SizingPage)data.wizardPages[5]).InitializeComponent();
-                        data.PageOrder[++data.top] = 5;
+                        data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                        windowIndex = (int)WizardPage.Sizing;
+                        ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
                     }
                     else
                     {

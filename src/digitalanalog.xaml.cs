@@ -165,19 +165,19 @@ namespace TVWizard2ft
                 {
                     data.TvObj.SetTvControlTo(4);
                     data.DigitalSelected = true;
-                    data.wizardPages[3] = new HDTVPage();
-                    i = 3;
-                    ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                    data.PageOrder[++data.top] = 3;
+                    data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                    i = (int)WizardPage.HDTVPage;
+                    ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                    data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                 }
                 else
                 {
                     data.TvObj.SetTvControlTo(1);
                     data.DigitalSelected = false;
-                    data.wizardPages[6] = new NoTv();
-                    i = 6;
-                    ((NoTv)data.wizardPages[6]).InitializeComponent();
-                    data.PageOrder[++data.top] = 6;
+                    data.wizardPages[(int)WizardPage.NoTv] = new NoTv();
+                    i = (int)WizardPage.NoTv;
+                    ((NoTv)data.wizardPages[(int)WizardPage.NoTv]).InitializeComponent();
+                    data.PageOrder[++data.top] = (uint)WizardPage.NoTv;
                 }
 
                 data.TvObj.Init();
@@ -232,10 +232,10 @@ namespace TVWizard2ft
                     if ((string)Application.Current.Properties["Timer"] != "Cancel")
                     {
                         // Otherwise the sizing page is opened in slot 5.
-                        data.wizardPages[5] = new SizingPage();
-                        i = 5;
-                        ((SizingPage)data.wizardPages[5]).InitializeComponent();
-                        data.PageOrder[++data.top] = 5;
+                        data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                        i = (int)WizardPage.Sizing;
+                        ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
                     }
                     else
                         return;
@@ -248,17 +248,17 @@ namespace TVWizard2ft
                     // always gives HDTVPage.
                     if (data.TvType == 1 && (data.Digital == 0 || !(bool)DigitalRadio.IsChecked))
                     {
-                        data.wizardPages[4] = new SDTVPage();
-                        i = 4;
-                        ((SDTVPage)data.wizardPages[4]).InitializeComponent();
-                        data.PageOrder[++data.top] = 4;
+                        data.wizardPages[(int)WizardPage.SDTVPage] = new SDTVPage();
+                        i = (int)WizardPage.SDTVPage;
+                        ((SDTVPage)data.wizardPages[(int)WizardPage.SDTVPage]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.SDTVPage;
                     }
                     else
                     {
-                        data.wizardPages[3] = new HDTVPage();
-                        i = 3;
-                        ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                        data.PageOrder[++data.top] = 3;
+                        data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                        i = (int)WizardPage.HDTVPage;
+                        ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                        data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                     }
                 }
 

@@ -304,10 +304,10 @@ namespace TVWizard2ft
                 // Marks that a new format is in effect; CloseWindow relies on this to restore the
                 // old one on exit.
                 data.TvSet = true;
-                data.wizardPages[5] = new SizingPage();
-                ((SizingPage)data.wizardPages[5]).InitializeComponent();
-                set = 5;
-                data.PageOrder[++data.top] = 5;
+                data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
+                set = (int)WizardPage.Sizing;
+                data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
             }
             else
             {

@@ -97,15 +97,15 @@ namespace TVWizard2ft
             }
             else if (sender.Equals(Back))//处理Back按纽
             {
-                data.wizardPages[1] = new Default();
+                data.wizardPages[(int)WizardPage.Default] = new Default();
 
-                ((Default)data.wizardPages[1]).InitializeComponent();
+                ((Default)data.wizardPages[(int)WizardPage.Default]).InitializeComponent();
                 
-                windowIndex = 1;
+                windowIndex = (int)WizardPage.Default;
                 
                 // PageOrder is a stack indexed by data.top. Forward moves pre-increment and push.
                 // Back pre-decrements and writes 1 into that slot.
-                data.PageOrder[--data.top] = 1;
+                data.PageOrder[--data.top] = (uint)WizardPage.Default;
             }
             else if ((bool)ForceBtn.IsChecked)
             {
@@ -124,10 +124,10 @@ namespace TVWizard2ft
                         data.TvObj.SaveCurrentConfig();
                         data.DigitalSelected = true;
 
-                        data.wizardPages[3] = new HDTVPage();
-                        ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                        windowIndex = 3;
-                        data.PageOrder[++data.top] = 3;
+                        data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                        ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                        windowIndex = (int)WizardPage.HDTVPage;
+                        data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                     }
                     else
                     {
@@ -137,18 +137,18 @@ namespace TVWizard2ft
                         data.DigitalSelected = true;
                         data.CommonUtils.SetConfig(true);
 
-                        data.wizardPages[5] = new SizingPage();
-                        ((SizingPage)data.wizardPages[5]).InitializeComponent();
-                        windowIndex = 5;
-                        data.PageOrder[++data.top] = 5;
+                        data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                        ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
+                        windowIndex = (int)WizardPage.Sizing;
+                        data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
                     }
                 }
                 else
                 {
-                    data.wizardPages[2] = new ConnectorSelectionPage();
-                    ((ConnectorSelectionPage)data.wizardPages[2]).InitializeComponent();
-                    windowIndex = 2;
-                    data.PageOrder[++data.top] = 2;
+                    data.wizardPages[(int)WizardPage.ConnectionSelection] = new ConnectorSelectionPage();
+                    ((ConnectorSelectionPage)data.wizardPages[(int)WizardPage.ConnectionSelection]).InitializeComponent();
+                    windowIndex = (int)WizardPage.ConnectionSelection;
+                    data.PageOrder[++data.top] = (uint)WizardPage.ConnectionSelection;
                 }
             }
             else if ((bool)TryBtn.IsChecked)
@@ -176,24 +176,24 @@ namespace TVWizard2ft
                             data.TvObj.SaveCurrentConfig();
                             data.DigitalSelected = true;
 
-                            data.wizardPages[3] = new HDTVPage();
-                            ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                            windowIndex = 3;
-                            data.PageOrder[++data.top] = 3;
+                            data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                            ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                            windowIndex = (int)WizardPage.HDTVPage;
+                            data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                         }
                         else if (data.TvObj.TvType == 1)
                         {
-                            data.wizardPages[4] = new SDTVPage();
-                            ((SDTVPage)data.wizardPages[4]).InitializeComponent();
-                            windowIndex = 4;
-                            data.PageOrder[++data.top] = 4;
+                            data.wizardPages[(int)WizardPage.SDTVPage] = new SDTVPage();
+                            ((SDTVPage)data.wizardPages[(int)WizardPage.SDTVPage]).InitializeComponent();
+                            windowIndex = (int)WizardPage.SDTVPage;
+                            data.PageOrder[++data.top] = (uint)WizardPage.SDTVPage;
                         }
                         else
                         {
-                            data.wizardPages[3] = new HDTVPage();
-                            ((HDTVPage)data.wizardPages[3]).InitializeComponent();
-                            windowIndex = 3;
-                            data.PageOrder[++data.top] = 3;
+                            data.wizardPages[(int)WizardPage.HDTVPage] = new HDTVPage();
+                            ((HDTVPage)data.wizardPages[(int)WizardPage.HDTVPage]).InitializeComponent();
+                            windowIndex = (int)WizardPage.HDTVPage;
+                            data.PageOrder[++data.top] = (uint)WizardPage.HDTVPage;
                         }
                 }//已经切换模式为数字端口，直接进入自动配置界面
                 else
@@ -210,11 +210,11 @@ namespace TVWizard2ft
                     // sizing without the confirmation timer.
                     data.CommonUtils.SetConfig(true);
 
-                    data.wizardPages[5] = new SizingPage();
-                    ((SizingPage)data.wizardPages[5]).InitializeComponent();
+                    data.wizardPages[(int)WizardPage.Sizing] = new SizingPage();
+                    ((SizingPage)data.wizardPages[(int)WizardPage.Sizing]).InitializeComponent();
 
-                    windowIndex = 5;
-                    data.PageOrder[++data.top] = 5;
+                    windowIndex = (int)WizardPage.Sizing;
+                    data.PageOrder[++data.top] = (uint)WizardPage.Sizing;
                 }
             }
             else

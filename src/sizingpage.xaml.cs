@@ -81,12 +81,12 @@ namespace TVWizard2ft
             {
                 // Clearing this flag makes SizingPage_Closing skip Unforce when Close runs below.
                 Application.Current.Properties["sizingpage"] = false;
-                data.wizardPages[7] = new ExitPage();
-                ((ExitPage)data.wizardPages[7]).InitializeComponent();
-                int i = 7;
+                data.wizardPages[(int)WizardPage.ExitPage] = new ExitPage();
+                ((ExitPage)data.wizardPages[(int)WizardPage.ExitPage]).InitializeComponent();
+                int i = (int)WizardPage.ExitPage;
                 // The exit page overwrites the current top entry of PageOrder instead of pushing a
                 // new one. With top at 3, PageOrder[3] becomes 7 and top stays 3.
-                data.PageOrder[data.top] = 7;
+                data.PageOrder[data.top] = (uint)WizardPage.ExitPage;
 
                 // The new window takes the saved position and this window's size, so it appears in
                 // the same place.
@@ -381,12 +381,12 @@ namespace TVWizard2ft
             // changing pages.
             if (sender.Equals(Nxt))
             {
-                data.wizardPages[7] = new ExitPage();
-                ((ExitPage)data.wizardPages[7]).InitializeComponent();
-                i = 7;
+                data.wizardPages[(int)WizardPage.ExitPage] = new ExitPage();
+                ((ExitPage)data.wizardPages[(int)WizardPage.ExitPage]).InitializeComponent();
+                i = (int)WizardPage.ExitPage;
                 // The pre-increment pushes page 7 onto PageOrder: with top at 2, the exit page is
                 // stored at PageOrder[3] and top becomes 3.
-                data.PageOrder[++data.top] = 7;
+                data.PageOrder[++data.top] = (uint)WizardPage.ExitPage;
 
             }
 

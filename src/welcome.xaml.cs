@@ -33,8 +33,8 @@ namespace TVWizard2ft
             Application.Current.Properties["BackDisable"] = true;
             Next.Content = Application.Current.Properties["Next"];
             Cancel.Content = Application.Current.Properties["Cancel"];
-            // 8 is this page's slot in data.wizardPages. NavigateBack recreates slot 8 as Welcome.
-            data.currentP = 8;
+            // This page's slot in data.wizardPages. NavigateBack recreates that slot as Welcome.
+            data.currentP = (int)WizardPage.Welcome;
             Closing += new System.ComponentModel.CancelEventHandler(data.CommonUtils.Welcome_Closing);
             Title = data.title;
             this.WindowStyle = WindowStyle.None;
@@ -98,21 +98,21 @@ namespace TVWizard2ft
             {
 
                 #region MyCode
-                int set = 1;
+                int set = (int)WizardPage.Default;
                 // The object cast makes this a reference comparison. It matches only when the
                 // stored value is the same string instance as the literal.
                 if ((object)Application.Current.Properties["LangSel"] == "LangSel.Xaml")
                 {
-                    data.wizardPages[0] = new LangSel();
-                    ((LangSel)data.wizardPages[0]).InitializeComponent();
-                    set = 0;
+                    data.wizardPages[(int)WizardPage.LangSel] = new LangSel();
+                    ((LangSel)data.wizardPages[(int)WizardPage.LangSel]).InitializeComponent();
+                    set = (int)WizardPage.LangSel;
 
                 }
                 else
                 {
-                    data.wizardPages[1] = new Default();
-                    ((Default)data.wizardPages[1]).InitializeComponent();
-                    set = 1;
+                    data.wizardPages[(int)WizardPage.Default] = new Default();
+                    ((Default)data.wizardPages[(int)WizardPage.Default]).InitializeComponent();
+                    set = (int)WizardPage.Default;
                 }
                 data.wizardPages[set].Height = this.Height;
                 data.wizardPages[set].Width = this.Width;
