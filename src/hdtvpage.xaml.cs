@@ -20,7 +20,7 @@ using System.Threading;
 namespace TVWizard2ft
 {
     /// <summary>
-    /// Interaction logic for HDTVFormat.xaml
+    /// Interaction logic for hdtvpage.xaml
     /// </summary>
     public partial class HDTVPage : Window
     {
