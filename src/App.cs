@@ -35,7 +35,7 @@ namespace TVWizard2ft
         public static int CSz;
         public static bool TvSet;
         public static bool backing;
-        public static bool check1;
+        public static bool formatByCountry;
         public static Hashtable CountryFmt;
         public static Hashtable FmtCode;
         public static string title;

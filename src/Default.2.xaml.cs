@@ -53,7 +53,7 @@ namespace TVWizard2ft {
                 data.DigitalSelected = true;
             }
 
-            data.check1 = true;
+            data.formatByCountry = true;
 
             //Set Welcome Page Text
             System.Windows.Application.Current.Properties["Next"] = this.NextText.Text;

@@ -49,15 +49,15 @@ namespace TVWizard2ft
             
             // The checkbox picks the input mode. Checked means the country list is active,
             // unchecked means the format list is active, and only the active list can be used.
-            if (data.check1)
+            if (data.formatByCountry)
             {
-                checkBox1.IsChecked = true;
+                ByCountry.IsChecked = true;
                 Formats.IsEnabled = false;
                 Country.IsEnabled = true;
             }
             else
             {
-                checkBox1.IsChecked = false;
+                ByCountry.IsChecked = false;
                 Formats.IsEnabled = true;
                 Country.IsEnabled = false;
             }
@@ -147,7 +147,7 @@ namespace TVWizard2ft
                     }
                 }
             }
-            if (checkBox1.IsChecked == true)
+            if (ByCountry.IsChecked == true)
             {
 
                 // The loop does not stop at a match. If several items shared the saved country
@@ -163,7 +163,7 @@ namespace TVWizard2ft
                     }
                 }
             }
-            else if (checkBox1.IsChecked == false)
+            else if (ByCountry.IsChecked == false)
             {
                 // On a first visit the selection follows the adapter's current format. When the
                 // user comes back to this page, the index they saved in Format is restored
@@ -223,7 +223,7 @@ namespace TVWizard2ft
             // of leaving the window.
             if (Can.IsFocused && ((e.Key == Key.Tab) || (e.Key == Key.Right)))
             {
-                checkBox1.Focus();
+                ByCountry.Focus();
                 e.Handled = true;
                 return;
             }
@@ -239,13 +239,13 @@ namespace TVWizard2ft
                     e.Handled = true;
                     break;
                 case Key.Return:
-                    if (checkBox1.IsFocused)
+                    if (ByCountry.IsFocused)
                     {
                         // Return on the checkbox toggles it and switches which list is enabled,
                         // the same as a mouse click in CheckClick.
-                        checkBox1.IsChecked = !checkBox1.IsChecked;
-                        data.check1 = (bool)checkBox1.IsChecked;
-                        if (data.check1)
+                        ByCountry.IsChecked = !ByCountry.IsChecked;
+                        data.formatByCountry = (bool)ByCountry.IsChecked;
+                        if (data.formatByCountry)
                         {
                             
                             Formats.IsEnabled = false;
@@ -301,9 +301,9 @@ namespace TVWizard2ft
                 {
                     Country.MoveFocus(tRequest);
                 }
-                else if (checkBox1.IsFocused)
+                else if (ByCountry.IsFocused)
                 {
-                    checkBox1.MoveFocus(tRequest);
+                    ByCountry.MoveFocus(tRequest);
                 }
                 else
                 {
@@ -427,16 +427,16 @@ namespace TVWizard2ft
         private void CheckClick(Object sender, EventArgs e)
         {
             
-            if (checkBox1.IsChecked == true)
+            if (ByCountry.IsChecked == true)
             {
                 
                 Country.IsEnabled = true;
                 Formats.IsEnabled = false;
-                data.check1 = true;
+                data.formatByCountry = true;
             }
             else
             {
-                data.check1 = false;
+                data.formatByCountry = false;
                 Country.IsEnabled = false;
                 Formats.IsEnabled = true;
             }

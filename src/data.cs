@@ -17,7 +17,7 @@ namespace TVWizard2ft
         public static bool automatic = false;
         public static int defSz = 0, defPX = 0, defPY = 0;
         public static int PX = 0, PY = 0, CSz = 0;
-        public static bool TvSet = false, backing = false, check1 = false;
+        public static bool TvSet = false, backing = false, formatByCountry = false;
         public static Hashtable CountryFmt;
         public static Hashtable FmtCode;
         public static string title;

@@ -63,7 +63,7 @@ namespace TVWizard2ft
                 data.DigitalSelected = true;
             }
 
-            data.check1 = true;
+            data.formatByCountry = true;
                 
 
             // The timer, NoTv and Exiting pages read these localized button labels, so this page
