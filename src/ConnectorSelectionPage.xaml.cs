@@ -64,7 +64,7 @@ namespace TVWizard2ft
 				// match case-sensitively. For example, <Svideo>no</Svideo> hides the panel, while
 				// <Svideo>Y/C</Svideo> relabels the button as "Y/C". Hidden keeps the panel's
 				// layout space, so the other choices do not shift.
-				XmlNodeList nodeList = config.GetElementsByTagName("Svideo"); // Check if SVivdeo is specified in config
+				XmlNodeList nodeList = config.GetElementsByTagName("Svideo"); // Check if Svideo is specified in config
 				if (nodeList.Count != 0)
 				{
 					if (nodeList.Item(0).InnerText == "no") // if No then make the Svideo panel to Hidden
