@@ -45,7 +45,6 @@ namespace TVWizard2ft
             this.FlowDirection = data.fd;
 
 
-            var culture = new CultureInfo(data.culture);
             
             // The checkbox picks the input mode. Checked means the country list is active,
             // unchecked means the format list is active, and only the active list can be used.
